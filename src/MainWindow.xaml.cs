@@ -96,7 +96,8 @@ namespace WpfApplication2
 
         private void textBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-
+            // The placeholder is no search: the grid keeps what it shows.
+            if (textBox.Text == "ძებნა") return;
             // Apostrophes are doubled so a quote in the text stays inside the literal. The N
             // prefix keeps Georgian text as Unicode. Empty text matches every title, and the
             // results come back unordered.
@@ -195,8 +196,8 @@ namespace WpfApplication2
         private void textBox_LostFocus(object sender, RoutedEventArgs e)
         {
             textBox.Foreground = Brushes.Gray;
-            // Resetting the placeholder raises TextChanged, so the grid is then filtered by the
-            // placeholder word.
+            // Resetting the placeholder raises TextChanged, which does not filter by it, so the
+            // grid keeps what the search found.
             textBox.Text = "ძებნა";
         }
         private void load_users(string query)
@@ -248,7 +249,7 @@ namespace WpfApplication2
         private void Grid_MouseDown(object sender, MouseButtonEventArgs e)
         {
             // Moving focus to the tab control makes the search box lose focus. The full sorted
-            // list is loaded afterwards, replacing any placeholder-filtered result.
+            // list is loaded afterwards, replacing any search result.
             tabControl.Focus();
             textBox.Foreground = Brushes.Gray;
             textBox.Text = "ძებნა";

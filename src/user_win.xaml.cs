@@ -67,7 +67,8 @@ namespace WpfApplication2
 
         private void textBox_TextChanged(object sender, TextChangedEventArgs e)
         {
-            
+            // The placeholder is no search: the grid keeps what it shows.
+            if (textBox.Text == "ძებნა") return;
             loadData(@"SELECT * FROM books WHERE title LIKE @title + N'%'", new[] { new SqlParameter("@title", textBox.Text) });
         }
 
