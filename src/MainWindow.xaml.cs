@@ -16,10 +16,11 @@ namespace WpfApplication2
     public partial class MainWindow : Window
     {
         /// <summary>
-        /// These fields hold the most recently selected row of either grid. Delete, Edit, Lend and
-        /// Return all act on them.
+        /// These fields hold the most recently selected book, for Delete, Edit and Lend; userId and
+        /// bookId hold the most recently selected reader, for Return.
         /// </summary>
         private int id;
+        private int userId;
         private int bookId;
         private string title;
         private string ganre;
@@ -118,8 +119,8 @@ namespace WpfApplication2
         private void dataGrid1_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Items is emptied whenever loadData runs, and this guard skips those selection
-            // changes.
-            if(dataGrid1.Items.Count > 0)
+            // changes and the ones that leave no row selected.
+            if(dataGrid1.Items.Count > 0 && dataGrid1.SelectedIndex >= 0)
             {
                 DataGrid grd = sender as DataGrid;
                 // Values are read back from the cells the grid rendered, not from the bound MyData
@@ -239,7 +240,7 @@ namespace WpfApplication2
                 var realtiveAuth = (grd.Columns[2].GetCellContent(focusedItem).Parent) as DataGridCell;
                 var realtiveGanre = (grd.Columns[3].GetCellContent(focusedItem).Parent) as DataGridCell;
                 var realtiveYear = (grd.Columns[4].GetCellContent(focusedItem).Parent) as DataGridCell;
-                id = int.Parse(((TextBlock)realtiveId.Content).Text);
+                userId = int.Parse(((TextBlock)realtiveId.Content).Text);
                 // The cell variable named for the year holds column 4 of the Users grid, which is
                 // bookId.
                 bookId = int.Parse(((TextBlock)realtiveYear.Content).Text);
@@ -268,7 +269,7 @@ namespace WpfApplication2
             {
                 // The takenBooks row is deleted only after the reader row is deleted. If the
                 // reader delete fails, the book stays in both tables.
-                SqlCommand cmd0 = new SqlCommand("delete from users where id='" + id + "'", connect);
+                SqlCommand cmd0 = new SqlCommand("delete from users where id='" + userId + "'", connect);
                 if (cmd0.ExecuteNonQuery().ToString() == "1")
                 {
                    
@@ -281,10 +282,10 @@ namespace WpfApplication2
                     MessageBox.Show("არ წაიშალა");
                 }
 
-                connect.Close();
                 loadData("Select * from books ORDER BY title");
                 load_users("select * from users");
             }
+            connect.Close();
            
         }
 

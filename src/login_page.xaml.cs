@@ -42,6 +42,8 @@ namespace WpfApplication2
             
             else
             {
+                reader.Close();
+                connection.Close();
                 MessageBox.Show("პაროლი ან ლოგინი არასწორია!");
             }
             

@@ -18,7 +18,7 @@ namespace WpfApplication2
 
         private void button_Click(object sender, RoutedEventArgs e)
         {
-            if(textBox.Text!="" && textBox1.Text != "" && textBox2.Text != "")
+            if(textBox.Text!="" && textBox1.Text != "" && textBox2.Text != "" && textBox3.Text != "")
             {
                 string connectString = @"Data Source=(localdb)\MSSQLLocalDB;AttachDbFilename=|DataDirectory|db.mdf;Integrated Security=True";
                 SqlConnection connection = new SqlConnection(connectString);
