@@ -127,16 +127,16 @@ namespace WpfApplication2
                 // item. Reordering the MyData properties therefore changes what lands in each
                 // field.
                 DataGridRow focusedItem = (DataGridRow)grd.ItemContainerGenerator.ContainerFromIndex(grd.SelectedIndex); 
-                var realtiveId = (grd.Columns[0].GetCellContent(focusedItem).Parent) as DataGridCell;
-                var realtiveTitle = (grd.Columns[1].GetCellContent(focusedItem).Parent) as DataGridCell;
-                var realtiveAuth = (grd.Columns[2].GetCellContent(focusedItem).Parent) as DataGridCell;
-                var realtiveGanre = (grd.Columns[3].GetCellContent(focusedItem).Parent) as DataGridCell;
-                var realtiveYear = (grd.Columns[4].GetCellContent(focusedItem).Parent) as DataGridCell;
-                id = int.Parse(((TextBlock)realtiveId.Content).Text);
-                title = ((TextBlock)realtiveTitle.Content).Text;
-                author = ((TextBlock)realtiveAuth.Content).Text;
-                ganre = ((TextBlock)realtiveGanre.Content).Text;
-                year = ((TextBlock)realtiveYear.Content).Text;
+                var idCell = (grd.Columns[0].GetCellContent(focusedItem).Parent) as DataGridCell;
+                var titleCell = (grd.Columns[1].GetCellContent(focusedItem).Parent) as DataGridCell;
+                var authorCell = (grd.Columns[2].GetCellContent(focusedItem).Parent) as DataGridCell;
+                var ganreCell = (grd.Columns[3].GetCellContent(focusedItem).Parent) as DataGridCell;
+                var yearCell = (grd.Columns[4].GetCellContent(focusedItem).Parent) as DataGridCell;
+                id = int.Parse(((TextBlock)idCell.Content).Text);
+                title = ((TextBlock)titleCell.Content).Text;
+                author = ((TextBlock)authorCell.Content).Text;
+                ganre = ((TextBlock)ganreCell.Content).Text;
+                year = ((TextBlock)yearCell.Content).Text;
             }
 
         }
@@ -235,15 +235,10 @@ namespace WpfApplication2
             {
                 DataGrid grd = sender as DataGrid;
                 DataGridRow focusedItem = (DataGridRow)grd.ItemContainerGenerator.ContainerFromIndex(grd.SelectedIndex);
-                var realtiveId = (grd.Columns[0].GetCellContent(focusedItem).Parent) as DataGridCell;
-                var realtiveTitle = (grd.Columns[1].GetCellContent(focusedItem).Parent) as DataGridCell;
-                var realtiveAuth = (grd.Columns[2].GetCellContent(focusedItem).Parent) as DataGridCell;
-                var realtiveGanre = (grd.Columns[3].GetCellContent(focusedItem).Parent) as DataGridCell;
-                var realtiveYear = (grd.Columns[4].GetCellContent(focusedItem).Parent) as DataGridCell;
-                userId = int.Parse(((TextBlock)realtiveId.Content).Text);
-                // The cell variable named for the year holds column 4 of the Users grid, which is
-                // bookId.
-                bookId = int.Parse(((TextBlock)realtiveYear.Content).Text);
+                var idCell = (grd.Columns[0].GetCellContent(focusedItem).Parent) as DataGridCell;
+                var bookIdCell = (grd.Columns[4].GetCellContent(focusedItem).Parent) as DataGridCell;
+                userId = int.Parse(((TextBlock)idCell.Content).Text);
+                bookId = int.Parse(((TextBlock)bookIdCell.Content).Text);
             }
         }
 
