@@ -76,19 +76,12 @@ namespace WpfApplication2
             connect.Open();
             SqlCommand cmd = new SqlCommand(query, connect);
             SqlDataReader dr = cmd.ExecuteReader();
-            DataTable dt = new DataTable();
-            dt.Clear();
             while (dr.Read())
             {
 
-                object c0 = dr.GetValue(0);
-                object c1 = dr.GetValue(1);
-                object c2 = dr.GetValue(2);
-                object c3 = dr.GetValue(3);
-                object c4 = dr.GetValue(4);
                 // Column 3 is read as the year and column 4 as the genre. Both id and year go
                 // through int.Parse, so a NULL or non-numeric value stops the load.
-                dataGrid1.Items.Add(new MyData() { id = int.Parse(c0.ToString()), title = c1.ToString(), author = c2.ToString(), ganre = c4.ToString(), year = int.Parse(c3.ToString()) });
+                dataGrid1.Items.Add(new MyData() { id = int.Parse(dr.GetValue(0).ToString()), title = dr.GetValue(1).ToString(), author = dr.GetValue(2).ToString(), ganre = dr.GetValue(4).ToString(), year = int.Parse(dr.GetValue(3).ToString()) });
 
             }
             dr.Close();
@@ -210,12 +203,10 @@ namespace WpfApplication2
 
             SqlCommand cmd = new SqlCommand(query, connect);
             SqlDataReader dr = cmd.ExecuteReader();
-            DataTable dt = new DataTable();
-            dt.Clear();
             while (dr.Read())
             {
 
-                dataGrid2.Items.Add(new Users() { id = int.Parse(dr.GetValue(0).ToString()), firstname = dr.GetValue(1).ToString(), lastName = dr.GetValue(2).ToString(), piradinomeri = dr.GetValue(3).ToString(), bookId=int.Parse(dr.GetValue(4).ToString().ToString()) });
+                dataGrid2.Items.Add(new Users() { id = int.Parse(dr.GetValue(0).ToString()), firstname = dr.GetValue(1).ToString(), lastName = dr.GetValue(2).ToString(), piradinomeri = dr.GetValue(3).ToString(), bookId=int.Parse(dr.GetValue(4).ToString()) });
 
             }
             dr.Close();

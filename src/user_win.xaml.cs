@@ -44,9 +44,6 @@ namespace WpfApplication2
             SqlCommand com = new SqlCommand(query, connection);
             com.Parameters.AddRange(parameters);
             SqlDataReader reader = com.ExecuteReader();
-            
-            DataTable dt = new DataTable();
-            dt.Clear();
 
             while (reader.Read())
             {

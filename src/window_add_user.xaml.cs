@@ -34,11 +34,11 @@ namespace WpfApplication2
                 {
                     SqlCommand com1 = new SqlCommand(@"INSERT INTO takenBooks SELECT * FROM books WHERE id=@id ", connection);
                     com1.Parameters.AddWithValue("@id", textBox2.Text);
-                    int rr = com1.ExecuteNonQuery();
+                    com1.ExecuteNonQuery();
 
                     SqlCommand com2 = new SqlCommand(@"DELETE FROM books WHERE id=@id ", connection);
                     com2.Parameters.AddWithValue("@id", textBox2.Text);
-                    int rrr = com2.ExecuteNonQuery();
+                    com2.ExecuteNonQuery();
                     
                     
                     MessageBox.Show("დაემატა");
