@@ -286,14 +286,14 @@ namespace WpfApplication2
         {
             dataGrid1.ItemsSource = null;
             // Only ComboBoxItem entries with string content give a non-null value here.
-            string selecedCombobox =(comboBox.SelectedItem as ComboBoxItem).Content as string;
-            if (selecedCombobox != null)
+            string selectedCombobox =(comboBox.SelectedItem as ComboBoxItem).Content as string;
+            if (selectedCombobox != null)
             {
-                loadData("SELECT * FROM books WHERE ganre LIKE N'%" + selecedCombobox.Replace("'", "''") + "%'");
+                loadData("SELECT * FROM books WHERE ganre LIKE N'%" + selectedCombobox.Replace("'", "''") + "%'");
             }
             // The catalogue entry replaces the genre-filtered result with the full list sorted by
             // title.
-            if (selecedCombobox == "კატალოგი")
+            if (selectedCombobox == "კატალოგი")
             {
                 loadData("Select * from books ORDER BY title");
             }

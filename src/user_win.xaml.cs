@@ -95,12 +95,12 @@ namespace WpfApplication2
         {
             dataGrid1.ItemsSource = null;
             var item = comboBox.SelectedItem as ComboBoxItem;
-            string test = item.Content as string;
-            if (test != null)
+            string selectedCombobox = item.Content as string;
+            if (selectedCombobox != null)
             {
-                loadData(@"SELECT * FROM books WHERE ganre LIKE N'%' + @ganre + N'%'", new[] { new SqlParameter("@ganre", test) });
+                loadData(@"SELECT * FROM books WHERE ganre LIKE N'%' + @ganre + N'%'", new[] { new SqlParameter("@ganre", selectedCombobox) });
             }
-            if(test == "კატალოგი")
+            if(selectedCombobox == "კატალოგი")
             {
                 loadData("SELECT * from Books");
             }
